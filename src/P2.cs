@@ -45,7 +45,7 @@ public class P2 : Player
         {
             StorageForce();
         }
-        else if (_speed < _normalSpeed)
+        else if (!Input.GetKey(KeyCode.RightControl) && _speed < _normalSpeed)
         {
             _speed = _normalSpeed;
         }
