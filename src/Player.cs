@@ -188,10 +188,11 @@ public class Player : MonoBehaviour
     public void GetDamage( float dam)
     {
 		FindObjectOfType<AudioManager>().PlayAudio(AudioManager.Audio.HIT, false);
+        var wasAlive = _currHp > 0;
         _currHp -= dam;
         // Die runs before BeHit, so the hit animation is still triggered on the killing blow;
-        // health can go below zero.
-        if (_currHp <= 0)
+        // health can go below zero, and later hits don't run Die again.
+        if (wasAlive && _currHp <= 0)
         {
             Die();
         }
