@@ -23,7 +23,7 @@ public class ExplosiveItem : MonoBehaviour {
             {
                 // Each piece is pushed straight out from the prop's centre.
                 var dir = ((Vector2)child.position - (Vector2)transform.position).normalized;
-                ((Transform) child).GetComponent<Rigidbody2D>().AddForceAtPosition(dir * _force, transform.position);
+                child.GetComponent<Rigidbody2D>().AddForceAtPosition(dir * _force, transform.position);
             }
             // Children must be detached before Destroy, otherwise they would be destroyed along
             // with the parent.

@@ -177,8 +177,7 @@ public class Player : MonoBehaviour
         // about (0.707, 0.707).
         var frontPos = transform.FindChild("Front").localPosition;
         var backPos = transform.FindChild("Back").localPosition;
-        var vector = (frontPos - backPos).normalized;
-        return vector;
+        return (frontPos - backPos).normalized;
     }
 
     /// <summary>
