@@ -95,12 +95,12 @@ public class Player : MonoBehaviour
     /// <summary>
     /// Spawn point taken in Start and used by Reset to place the replacement instance.
     /// </summary>
-    private Vector3 _spawnTranform;
+    private Vector3 _spawnPosition;
     // Use this for initialization
     public virtual void Start ()
     {
         _currHp = _maxHp;
-        _spawnTranform = transform.position;
+        _spawnPosition = transform.position;
         _speed = _normalSpeed;
     }
 	
@@ -133,7 +133,7 @@ public class Player : MonoBehaviour
         FindObjectOfType<AudioManager>().PlayAudio(AudioManager.Audio.SHOOT,false);
         // Waves start at the "Front" child, which CheckFaceDir places at the facing offset.
         var wave=GameObject.Instantiate(_wave, transform.FindChild("Front").position, Quaternion.identity);
-        wave.GetComponent<Wave>().Init(CalFaceAngle(), this.gameObject);
+        wave.GetComponent<Wave>().Init(CalFaceDir(), this.gameObject);
         transform.FindChild("Head").GetComponent<Animator>().SetTrigger("isScream");
         currColdTime = _baseShootColdTime;
     }
@@ -171,7 +171,7 @@ public class Player : MonoBehaviour
     /// 计算人物面朝方向
     /// </summary>
     /// <returns></returns>
-    private Vector2 CalFaceAngle()
+    private Vector2 CalFaceDir()
     {
         // Direction is Front minus Back in local space; Front at (1,1) and Back at (0,0) gives
         // about (0.707, 0.707).
@@ -367,7 +367,7 @@ public class Player : MonoBehaviour
             for (int i = 0; i < count; i++)
             {
                 var wave=GameObject.Instantiate(_wave, transform.FindChild("Front").position, Quaternion.identity);
-                wave.GetComponent<Wave>().Init(CalFaceAngle(), this.gameObject);
+                wave.GetComponent<Wave>().Init(CalFaceDir(), this.gameObject);
                 transform.FindChild("Head").GetComponent<Animator>().SetTrigger("isScream");
             }
             currColdTime =_baseShootColdTime;
@@ -398,7 +398,7 @@ public class Player : MonoBehaviour
     public void Reset()
     {
         _currHp = _maxHp;
-        transform.position = _spawnTranform;
+        transform.position = _spawnPosition;
         var go = GameObject.Instantiate(player, transform.position, Quaternion.identity);
         go.name = gameObject.name;
         GameObject.Destroy(this.gameObject);
